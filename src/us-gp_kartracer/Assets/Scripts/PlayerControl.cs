@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerControl : MonoBehaviour {
+
+	public float playerHealth = 100f;
+}
