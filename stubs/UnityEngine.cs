@@ -37,7 +37,7 @@ namespace UnityEngine {
 		}
 
 		public static void Destroy(GameObject obj, float t = 0){
-			obj.destroyAt = System.Math.Min(obj.destroyAt, Engine.time + t);
+			obj.destroyAt = Engine.time + t;
 		}
 	}
 
