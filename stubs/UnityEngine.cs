@@ -103,7 +103,7 @@ namespace UnityEngine {
 
 		public Quaternion rotation {
 			get { return rot; }
-			set { rot = value; if (rot == default) rot = N.Quaternion.Identity; }
+			set { rot = value; }
 		}
 
 		public void SetParent(Transform p){
@@ -122,7 +122,7 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component { public Vector3 velocity; }
 	public class Collider : Component { }
-	public class MeshRenderer : Component { public bool enabled = true; }
+	public class MeshRenderer : Behaviour { }
 	public class AudioClip : Object { }
 	public class AudioSource : Behaviour {
 		public AudioClip clip;

@@ -33,18 +33,22 @@ public class RaceTests {
 		Assert.False(gun.flash.GetComponent<MeshRenderer>().enabled);
 	}
 
-	[Theory]
-	[InlineData(2)]
-	[InlineData(0)]
-	public void RocketFliesAtOpponentInRangeOrAhead(int opponents){
-		RocketFireScirpt launcher = Play(opponents, 1).GetComponent<RocketFireScirpt>();
-		N.Vector3 from = GameObject.FindGameObjectWithTag("Player").transform.GetChild(12).GetChild(0).position;
-		N.Vector3 aim = opponents > 0 ? (N.Vector3)GameObject.FindGameObjectWithTag("Opponent").transform.position - from : N.Vector3.UnitZ;
-		for (int i = 0; i < 3; i++) launcher.Fire();
+	[Fact]
+	public void RocketFliesAtOpponentInRangeOrAhead(){
+		RocketFireScirpt launcher = Play(2, 1).GetComponent<RocketFireScirpt>();
+		Transform point = GameObject.FindGameObjectWithTag("Player").transform.GetChild(12).GetChild(0);
+		point.rotation = N.Quaternion.CreateFromYawPitchRoll(1, 0, 0);
+		N.Vector3 ahead = point.TransformDirection(new Vector3(0, 0, 100));
+		N.Vector3 aim = (N.Vector3)GameObject.FindGameObjectWithTag("Opponent").transform.position - point.position;
+		launcher.Fire();
+		launcher.shootingRange = 0;
+		launcher.Fire();
+		launcher.Fire();
 		Assert.Equal("0", RaceUI.instance.rocketsCountText.text);
 		GameObject[] rockets = GameObject.FindGameObjectsWithTag("rocket");
 		Assert.Equal(2, rockets.Length);
 		Assert.True(N.Vector3.Distance(N.Vector3.Normalize(aim) * 100, rockets[0].GetComponent<Rigidbody>().velocity) < 0.01f);
+		Assert.True(N.Vector3.Distance(ahead, rockets[1].GetComponent<Rigidbody>().velocity) < 0.01f);
 	}
 
 	[Theory]

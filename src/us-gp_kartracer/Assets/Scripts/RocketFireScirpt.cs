@@ -60,11 +60,12 @@ public class RocketFireScirpt : MonoBehaviour {
 
 			if (flag == true) {
 				flag = false;
+				Quaternion rotation = rocketShootingPoint.rotation;
 				rocketShootingPoint.transform.LookAt (opponents[index].transform);
 				GameObject clone = (GameObject)Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
 				Rigidbody rb = clone.GetComponent<Rigidbody> ();
 				rb.velocity = rocketShootingPoint.TransformDirection (new Vector3 (0, 0, speed));
-				rocketShootingPoint.rotation = new Quaternion (0, 0, 0, 0);
+				rocketShootingPoint.rotation = rotation;
 			} else {
 				GameObject clone1 = (GameObject)Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
 				Rigidbody rb1 = clone1.GetComponent<Rigidbody> ();
