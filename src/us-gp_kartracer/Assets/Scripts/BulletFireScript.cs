@@ -13,7 +13,7 @@ public class BulletFireScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		buttonPressed = false; ;
+		buttonPressed = false;
 	}
 	
 	// Update is called once per frame
