@@ -26,7 +26,7 @@ public class BulletFireScript : MonoBehaviour {
 		if (buttonPressed == true) {
 			fireSound.clip = bulletSound;
 			fireSound.Play();
-			GameObject clone = (GameObject)Instantiate (bullet, bulletShootingPoint.position,bulletShootingPoint.rotation);
+			GameObject clone = Instantiate (bullet, bulletShootingPoint.position,bulletShootingPoint.rotation);
 			Rigidbody rb = clone.GetComponent<Rigidbody> ();
 			rb.velocity = bulletShootingPoint.TransformDirection (new Vector3 (0,0,speed));
 			flash.GetComponent<MeshRenderer> ().enabled = true;

@@ -40,7 +40,7 @@ public class EnemyBulletFireHandler : MonoBehaviour {
             else if (this.tag.CompareTo("bullet") == 0)
             {
                 GameObject clone;
-                clone = (GameObject)Instantiate(bulletExplosion, this.transform.position, this.transform.rotation);
+                clone = Instantiate(bulletExplosion, this.transform.position, this.transform.rotation);
                 Destroy(clone, 1f);
             }
             Destroy(this.gameObject, 0f);

@@ -51,7 +51,7 @@ public class EnemyBulletFireScript : MonoBehaviour {
 			fireSound.clip = bulletSound;
 			fireSound.Play();
 			shootingPoint.transform.LookAt(target.transform);
-			GameObject clone = (GameObject)Instantiate (bullet, shootingPoint.position,shootingPoint.rotation);
+			GameObject clone = Instantiate (bullet, shootingPoint.position,shootingPoint.rotation);
 			Rigidbody rb = clone.GetComponent<Rigidbody> ();
 			rb.velocity = shootingPoint.TransformDirection (new Vector3 (0,0,speed));
 			

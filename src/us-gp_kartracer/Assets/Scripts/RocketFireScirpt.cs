@@ -62,12 +62,12 @@ public class RocketFireScirpt : MonoBehaviour {
 				flag = false;
 				Quaternion rotation = rocketShootingPoint.rotation;
 				rocketShootingPoint.transform.LookAt (opponents[index].transform);
-				GameObject clone = (GameObject)Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
+				GameObject clone = Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
 				Rigidbody rb = clone.GetComponent<Rigidbody> ();
 				rb.velocity = rocketShootingPoint.TransformDirection (new Vector3 (0, 0, speed));
 				rocketShootingPoint.rotation = rotation;
 			} else {
-				GameObject clone1 = (GameObject)Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
+				GameObject clone1 = Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
 				Rigidbody rb1 = clone1.GetComponent<Rigidbody> ();
 				rb1.velocity = rocketShootingPoint.TransformDirection (new Vector3 (0, 0, speed));
 			}
