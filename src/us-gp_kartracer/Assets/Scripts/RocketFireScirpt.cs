@@ -14,12 +14,12 @@ public class RocketFireScirpt : MonoBehaviour {
 	private Transform tempShootingPoint;
 	private RocketCountScript rocketCounter;
 	private int index;
-	private bool flag;
+	private bool targetFound;
 
 	// Use this for initialization
 	void Start () {
 
-		flag = false;
+		targetFound = false;
 	}
 	
 	// Update is called once per frame
@@ -47,10 +47,10 @@ public class RocketFireScirpt : MonoBehaviour {
 	public void Fire(){
 
 		if (rocketCounter.rocketCount > 0) {
-            for (int i = 0; i < opponents.Length && flag == false; i++) {
+            for (int i = 0; i < opponents.Length && targetFound == false; i++) {
                 if (distance[i] < shootingRange) {
                     this.index = i;
-                    this.flag = true;
+                    this.targetFound = true;
                 }
             }
 
@@ -58,8 +58,8 @@ public class RocketFireScirpt : MonoBehaviour {
 			FireSound.Play();
 			rocketCounter.rocketCount--;
 
-			if (flag == true) {
-				flag = false;
+			if (targetFound == true) {
+				targetFound = false;
 				Quaternion rotation = rocketShootingPoint.rotation;
 				rocketShootingPoint.transform.LookAt (opponents[index].transform);
 				GameObject clone = Instantiate (rocket, rocketShootingPoint.position, rocketShootingPoint.rotation);
